@@ -235,6 +235,10 @@ namespace ClockCS
             px2 = (int)(px0 + length*0.85*Math.Sin(ds));
             py2 = (int)(py0 - length*0.85*Math.Cos(ds));
 			g.DrawLine(blackPen1, px0,py0, px2,py2);
+
+			blackPen1.Dispose();
+			blackPen2.Dispose();
+			blackPen3.Dispose();
 		}
 
 		private void timer1_Tick(object sender, System.EventArgs e)
@@ -260,8 +264,9 @@ namespace ClockCS
 		{
 			counter = new WrldClckCS.Counter();                  //Counterクラスのインスタンスを生成
 			// A second click while one thread runs starts another thread, and threadobj keeps only
-			// the newest.
+			// the newest. Background threads let the process end without the earlier ones.
 			threadobj = new Thread(new ThreadStart(counter.Count));   //別スレッドのためのインスタンスを生成
+			threadobj.IsBackground = true;
 			threadobj.Start();
 		}
 
@@ -282,8 +287,7 @@ namespace ClockCS
 		{
 			if (threadobj != null)
 			{
-				// The thread is a foreground thread, so the process would stay alive until Count
-				// finished. Join waits until it has stopped.
+				// Abort stops the newest count at once, and Join waits until it has stopped.
 				threadobj.Abort();
 				threadobj.Join();
 				threadobj = null;

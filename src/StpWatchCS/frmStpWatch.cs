@@ -18,6 +18,7 @@ namespace StpWatchCS
 		/// </summary>
 		private bool bStart = false;
 		private DateTime dtStart = new DateTime();
+		private TimeSpan tsElapsed = new TimeSpan();
 
 		public frmStpWatch()
 		{
@@ -126,6 +127,8 @@ namespace StpWatchCS
 				btnOnOff.Text = "ｽﾀｰﾄ(&S)";
 				timer1.Enabled = false;
 				bStart = false;
+				//停止までの経過時間を保持する
+				tsElapsed = DateTime.Now - dtStart;
 
 				btnClear.Enabled = true;
 			}
@@ -136,8 +139,8 @@ namespace StpWatchCS
 				// Clear is enabled only while stopped.
 				btnClear.Enabled = false;
 
-				//開始日時を取得する
-				dtStart = DateTime.Now;
+				//経過時間の分だけ開始日時をさかのぼる
+				dtStart = DateTime.Now - tsElapsed;
 				// Elapsed time comes from dtStart, not from counting ticks, so a late or missed
 				// tick never accumulates error.
 				timer1.Interval = 10; //10ミリ秒
@@ -149,6 +152,7 @@ namespace StpWatchCS
 		private void btnClear_Click(object sender, System.EventArgs e)
 		{
 			dtStart = DateTime.Now;
+			tsElapsed = new TimeSpan();
 			label1.Text = "00:00.000";
 		}
 

@@ -105,8 +105,17 @@ namespace ClockCS.Tests
 				Assert.Equal(held, label.Text);
 				Assert.True(clear.Enabled);
 
+				// Start again resumes from the held time; after Clear it starts from zero.
+				onOff.PerformClick();
+				Pump(100);
+				Assert.True(string.CompareOrdinal(label.Text, held) > 0, label.Text + " <= " + held);
+				onOff.PerformClick();
+
 				clear.PerformClick();
 				Assert.Equal("00:00.000", label.Text);
+				onOff.PerformClick();
+				Pump(100);
+				Assert.True(string.CompareOrdinal(label.Text, held) < 0, label.Text + " >= " + held);
 				w.Close();
 			}
 			finally
