@@ -7,20 +7,20 @@ namespace WrldClckCS
 		public void Count()
 		{
 			DateTime now = DateTime.Now;
-			DateTime nextTime = now.AddSeconds(10);
-			DateTime nextTime2 = now.AddSeconds(1);
+			DateTime endTime = now.AddSeconds(10);
+			DateTime nextBeepTime = now.AddSeconds(1);
 			for (;;) 
 			{
 				DateTime dtNow = DateTime.Now;
-				if (nextTime.Ticks  < dtNow.Ticks  )
+				if (endTime.Ticks  < dtNow.Ticks  )
 					break;
 				
-				if (nextTime2.Ticks  < dtNow.Ticks  )
+				if (nextBeepTime.Ticks  < dtNow.Ticks  )
 				{
 					Win32.Beep( 400, 100 );
 					// Stepping from the previous mark instead of from now keeps beeps on
 					// whole-second marks.
-					nextTime2 = nextTime2.AddSeconds(1);
+					nextBeepTime = nextBeepTime.AddSeconds(1);
 				}
 			}
 
