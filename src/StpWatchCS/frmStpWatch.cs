@@ -158,8 +158,7 @@ namespace StpWatchCS
 
 		private void timer1_Tick(object sender, System.EventArgs e)
 		{
-			DateTime dtNow = new DateTime();
-			dtNow = DateTime.Now;
+			DateTime dtNow = DateTime.Now;
 
 			TimeSpan span = dtNow - dtStart;
 			// Each field is left-padded with zeros and then trimmed to its width: 7 gives "007",
